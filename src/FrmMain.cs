@@ -21,6 +21,7 @@ namespace MelveTro
         /// native code by reference, so reordering or retyping a field corrupts every value after
         /// it.
         /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
         public class SYSTEM_POWER_STATUS_EX
         {
             public byte ACLineStatus;
@@ -69,7 +70,7 @@ namespace MelveTro
                 // The config file sits beside the executable with ".conf" in place of ".exe", e.g.
                 // "\Program Files\App\MelveTro.exe" becomes "\Program
                 // Files\App\MelveTro.conf".
-                xmlpath = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace(".exe", ".conf").Replace(".EXE", ".conf").Replace("file:///", "").Replace("/", "\\");
+                xmlpath = new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath.Replace(".exe", ".conf").Replace(".EXE", ".conf").Replace("/", "\\");
 
                 if (System.IO.File.Exists(xmlpath))
                 {
@@ -90,7 +91,7 @@ namespace MelveTro
 
             // alfa: 240x320 pixely
             // zjistit skutečný
-            conf.startPath = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("MelveTro.exe", "");
+            conf.startPath = new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath.Replace("/", "\\").Replace("MelveTro.exe", "");
             // The layout is designed for 240x320. Both axes take the smaller factor so the aspect
             // ratio is kept, capped at maxFactor. Example: 480x800 gives 2 and 2.5, so both become
             // 2, and the corner is ((480-480)/2, (800-640)/2) = (0, 80), centring the form.
@@ -285,7 +286,7 @@ namespace MelveTro
                 }
                 else
                 {
-                    conf.dokladyFile = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("MelveTro.exe", "stavy.sdf");
+                    conf.dokladyFile = new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath.Replace("/", "\\").Replace("MelveTro.exe", "stavy.sdf");
                 }
             }
             // A zero-length doklady file is deleted before the existence check below, so the
@@ -306,7 +307,7 @@ namespace MelveTro
                 }
                 else
                 {
-                    conf.staticFile = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("MelveTro.exe", "static.sdf");
+                    conf.staticFile = new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath.Replace("/", "\\").Replace("MelveTro.exe", "static.sdf");
                 }
             }
             if (!File.Exists(conf.dokladyFile))
