@@ -17,7 +17,7 @@ namespace MelveTro
     /// </summary>
     public class Configuration
     {
-        public string pdaServerIP = "127.0.0.1";
+        public string pdaServerIP = "";
         public int pdaServerPort = 7100;
         // 0 = work offline from the local databases, otherwise online
         public int zpusob = 1;
@@ -36,6 +36,9 @@ namespace MelveTro
         [XmlIgnore] public string version = typeof(Configuration).Assembly.GetName().Version.ToString(2);
         // tickets of the selected event, counted once for the offline answers; -1 = count again
         [XmlIgnore] public int celkemVstupenek = -1;
+
+        // how dates travel between the client and the server
+        internal const string DateFormat = "dd.MM.yyyy HH:mm:ss";
 
         const int GWL_EXSTYLE = -20;
         const int WS_EX_NOANIMATION = 0x04000000;
@@ -87,13 +90,13 @@ namespace MelveTro
         }
 
         /// <summary>
-        /// Dates travel as "dd.MM.yyyy HH:mm:ss"; the last second of 9999 stands for MaxValue.
+        /// The last second of 9999 stands for MaxValue.
         /// </summary>
         public DateTime getValueDate(XmlNode node, string name)
         {
             string s = getValue(node, name);
             if (s == "") { return DateTime.MinValue; }
-            DateTime d = DateTime.ParseExact(s, "dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+            DateTime d = DateTime.ParseExact(s, DateFormat, CultureInfo.InvariantCulture);
             return d == DateTime.MaxValue.AddTicks(-(DateTime.MaxValue.Ticks % TimeSpan.TicksPerSecond)) ? DateTime.MaxValue : d;
         }
 

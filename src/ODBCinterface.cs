@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlServerCe;
+using System.Globalization;
 using System.IO;
 
 namespace MelveTro
@@ -72,7 +73,7 @@ namespace MelveTro
                     for (int i = 0; i < cols; i++)
                     {
                         object v = r.GetValue(i);
-                        row[i] = v is DBNull ? null : v is DateTime ? ((DateTime)v).ToString("dd.MM.yyyy HH:mm:ss") : v.ToString();
+                        row[i] = v is DBNull ? null : v is DateTime ? ((DateTime)v).ToString(Configuration.DateFormat, CultureInfo.InvariantCulture) : v.ToString();
                     }
                     rows.Add(row);
                 }

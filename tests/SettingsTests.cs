@@ -9,18 +9,12 @@ namespace MelveTro.Tests
 {
     public class SettingsTests
     {
-        static void Type(FrmMain f, string text, params Action<Form>[] steps)
-        {
-            C<TextBox>(f, "tbEAN").Text = text;
-            Dialogs(() => Call(f, "tbEAN_KeyPress", null, new KeyPressEventArgs('\r')), steps);
-        }
-
         [Fact]
         public void ServiceCodeOpensSettingsThatCheckAndSaveTheServer()
         {
             Configuration c = Conf(0);
             FrmMain f = Start();
-            Type(f, "<SERVICE_CODE>", s =>
+            Scan(f, "<SERVICE_CODE>", s =>
             {
                 Assert.Equal(c.pdaServerIP, C<TextBox>(s, "tbIP").Text);
                 Assert.Equal("1", C<TextBox>(s, "tbPort").Text);
@@ -43,7 +37,7 @@ namespace MelveTro.Tests
             Close(f);
 
             f = Start();
-            Type(f, "<SERVICE_CODE>", s =>
+            Scan(f, "<SERVICE_CODE>", s =>
             {
                 Assert.Equal("7123", C<TextBox>(s, "tbPort").Text);
                 C<Button>(s, "btnStorno").PerformClick();
@@ -59,7 +53,7 @@ namespace MelveTro.Tests
             ODBCinterface db = new ODBCinterface(c.dokladyFile, false);
             db.updSQL("INSERT INTO Stavy (CISLO, STAV) VALUES ('1', 1)");
             db.updSQL("INSERT INTO Log (CISLO, AKCE, DATUM) VALUES ('1', 1, @p0)", DateTime.Now);
-            Type(f, "<SERVICE_CODE>", s =>
+            Scan(f, "<SERVICE_CODE>", s =>
             {
                 C<Button>(s, "btnRemStavy").PerformClick();
                 C<Button>(s, "btnRemLog").PerformClick();

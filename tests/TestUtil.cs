@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -28,11 +31,12 @@ namespace MelveTro.Tests
         /// <summary>
         /// Settings for the next start; the states database goes to a fresh file.
         /// </summary>
-        public static Configuration Conf(int zpusob)
+        public static Configuration Conf(int zpusob, int port = 1)
         {
             Configuration c = new Configuration();
             c.zpusob = zpusob;
-            c.pdaServerPort = 1;
+            c.pdaServerIP = "127.0.0.1";
+            c.pdaServerPort = port;
             c.dokladyFile = Path.Combine(Dir, "test-stavy.sdf");
             c.staticFile = Path.Combine(Dir, "test-static.sdf");
             File.Delete(c.dokladyFile);
@@ -50,6 +54,32 @@ namespace MelveTro.Tests
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("cs-CZ");
             Dialogs(() => { f = new FrmMain(new string[0]); f.Show(); }, steps);
             return f;
+        }
+
+        /// <summary>
+        /// Types text into the ticket field and presses Enter.
+        /// </summary>
+        public static void Scan(FrmMain f, string text, params Action<Form>[] steps)
+        {
+            C<TextBox>(f, "tbEAN").Text = text;
+            Dialogs(() => Call(f, "tbEAN_KeyPress", null, new KeyPressEventArgs('\r')), steps);
+        }
+
+        /// <summary>
+        /// The ticket server stand-in on a free loopback port; listening when this returns.
+        /// </summary>
+        public static Process Server(out int port, string options = "")
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            ProcessStartInfo si = new ProcessStartInfo("mono", "\"" + Path.Combine(Dir, "TicketServer.exe") + "\" " + port + " " + options);
+            si.UseShellExecute = false;
+            si.RedirectStandardOutput = true;
+            Process p = Process.Start(si);
+            Assert.StartsWith("TicketServer", p.StandardOutput.ReadLine());
+            return p;
         }
 
         public static void Close(FrmMain f)
