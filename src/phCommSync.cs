@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace MelveTro
 {
@@ -71,6 +72,7 @@ namespace MelveTro
             int tries = retry ? 3 : 1;
             for (int pokus = 1; pokus <= tries; pokus++)
             {
+                if (pokus > 1) { System.Threading.Thread.Sleep(1000); }
                 if (fo != null)
                 {
                     fo.setPokus(pokus > 1 ? pokus : 0);
@@ -272,13 +274,82 @@ namespace MelveTro
             return stats(idAkce, d);
         }
 
-        public void checkDll(ProgressBar pb, Label lbPos, Label lbOp)
+        XmlDocument request(string task, string name, ProgressBar pb, Label lbPos, Label lbOp)
         {
+            Dictionary<string, string> d = new Dictionary<string, string>();
+            d.Add("TASK", task);
+            if (name != null) { d.Add("NAME", name); }
+            XmlDocument doc = getResponseOnline(convertToXml("REQUEST", d), true, pb, lbPos, lbOp);
+            return doc != null && getState(doc) ? doc : null;
         }
 
+        /// <summary>
+        /// Downloads into the program's folder the server's files that are missing there or of
+        /// another size.
+        /// </summary>
+        public void checkDll(ProgressBar pb, Label lbPos, Label lbOp)
+        {
+            lbOp.Text = "Kontroluji soubory aplikace...";
+            lbOp.Refresh();
+            XmlDocument doc = request("DLLLIST", null, pb, lbPos, lbOp);
+            if (doc == null) { return; }
+            XmlNodeList files = doc.GetElementsByTagName("FILE");
+            pb.Maximum = files.Count;
+            for (int i = 0; i < files.Count; i++)
+            {
+                pb.Value = i;
+                lbPos.Text = i + "/" + files.Count;
+                lbPos.Refresh();
+                string name = Path.GetFileName(conf.getValue(files[i], "NAME"));
+                string path = conf.startPath + name;
+                if (File.Exists(path) && new FileInfo(path).Length.ToString() == conf.getValue(files[i], "SIZE")) { continue; }
+                lbOp.Text = "Stahuji " + name;
+                lbOp.Refresh();
+                XmlDocument f = request("GETFILE", name, pb, lbPos, lbOp);
+                if (f != null) { File.WriteAllBytes(path, Convert.FromBase64String(conf.getValue(f.DocumentElement, "DATA"))); }
+            }
+            pb.Value = 0;
+        }
+
+        /// <summary>
+        /// The server's data set replaces the static database. False on any failure, and the
+        /// old file stays as it was.
+        /// </summary>
         public bool performFullSync(ProgressBar pb, Label lbPos, Label lbOp)
         {
-            return false;
+            lbOp.Text = "Stahuji data ze serveru...";
+            lbOp.Refresh();
+            XmlDocument doc = request("FULLSYNC", null, pb, lbPos, lbOp);
+            if (doc == null) { return false; }
+            string tmp = conf.staticFile + ".new";
+            try
+            {
+                lbOp.Text = "Ukládám data...";
+                lbOp.Refresh();
+                using (ZipInputStream zip = new ZipInputStream(new MemoryStream(Convert.FromBase64String(conf.getValue(doc.DocumentElement, "DATA")))))
+                using (FileStream fs = new FileStream(tmp, FileMode.Create))
+                {
+                    ZipEntry e = zip.GetNextEntry();
+                    pb.Maximum = (int)Math.Max(1, e.Size / 1024);
+                    byte[] buf = new byte[65536];
+                    int n;
+                    while ((n = zip.Read(buf, 0, buf.Length)) > 0)
+                    {
+                        fs.Write(buf, 0, n);
+                        pb.Value = (int)Math.Min(pb.Maximum, fs.Length / 1024);
+                        lbPos.Text = (fs.Length / 1024) + " kB";
+                        lbPos.Refresh();
+                    }
+                }
+                File.Delete(conf.staticFile);
+                File.Move(tmp, conf.staticFile);
+                return true;
+            }
+            catch
+            {
+                File.Delete(tmp);
+                return false;
+            }
         }
     }
 }

@@ -45,14 +45,36 @@ namespace MelveTro.Tests
         }
 
         /// <summary>
+        /// SYNC, then a full sync in the sync screen, then back; dialogs of the sync go to steps.
+        /// Returns the last sync time before and after.
+        /// </summary>
+        public static string[] Sync(FrmMain f, params Action<Form>[] steps)
+        {
+            string[] times = new string[2];
+            Dialogs(() => C<Button>(f, "btnSync").PerformClick(), new Action<Form>[] { o =>
+            {
+                times[0] = C<Label>(o, "lbCommLastFull").Text;
+                C<Button>(o, "btnCommUpdateAll").PerformClick();
+                times[1] = C<Label>(o, "lbCommLastFull").Text;
+                C<Button>(o, "btnBack").PerformClick();
+            } }.Concat(steps).ToArray());
+            return times;
+        }
+
+        /// <summary>
         /// Starts the main form as Program does; each modal window it opens goes to the next step.
         /// </summary>
         public static FrmMain Start(params Action<Form>[] steps)
         {
+            return Start(new string[0], steps);
+        }
+
+        public static FrmMain Start(string[] args, params Action<Form>[] steps)
+        {
             FrmMain f = null;
             // the program refuses a culture without a decimal comma
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("cs-CZ");
-            Dialogs(() => { f = new FrmMain(new string[0]); f.Show(); }, steps);
+            Dialogs(() => { f = new FrmMain(args); f.Show(); }, steps);
             return f;
         }
 
@@ -65,21 +87,32 @@ namespace MelveTro.Tests
             Dialogs(() => Call(f, "tbEAN_KeyPress", null, new KeyPressEventArgs('\r')), steps);
         }
 
-        /// <summary>
-        /// The ticket server stand-in on a free loopback port; listening when this returns.
-        /// </summary>
-        public static Process Server(out int port, string options = "")
+        public static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
-            port = ((IPEndPoint)l.LocalEndpoint).Port;
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// The ticket server stand-in; listening when this returns.
+        /// </summary>
+        public static Process Server(int port, string options = "")
+        {
             ProcessStartInfo si = new ProcessStartInfo("mono", "\"" + Path.Combine(Dir, "TicketServer.exe") + "\" " + port + " " + options);
             si.UseShellExecute = false;
             si.RedirectStandardOutput = true;
             Process p = Process.Start(si);
             Assert.StartsWith("TicketServer", p.StandardOutput.ReadLine());
             return p;
+        }
+
+        public static void Stop(Process server)
+        {
+            if (!server.HasExited) { server.Kill(); }
+            server.WaitForExit();
         }
 
         public static void Close(FrmMain f)

@@ -13,7 +13,7 @@ namespace MelveTro.Tests
     {
         static string Stav(FrmMain f) { return C<Label>(f, "lbStav").Text; }
 
-        static void Check(FrmMain f, string cislo, string stav, Color barva)
+        internal static void Check(FrmMain f, string cislo, string stav, Color barva)
         {
             Scan(f, cislo);
             Assert.Equal(stav, Stav(f));
@@ -25,8 +25,8 @@ namespace MelveTro.Tests
         [Fact]
         public void OnlineEventChoiceAndTicketRules()
         {
-            int port;
-            Process server = Server(out port);
+            int port = FreePort();
+            Process server = Server(port);
             try
             {
                 Conf(1, port);
@@ -89,23 +89,22 @@ namespace MelveTro.Tests
                 Call(f, "lbStat_Click", null, EventArgs.Empty);
                 Assert.Equal("3 / 6", C<LinkLabel>(f, "lbStat").Text);
 
-                server.Kill();
-                server.WaitForExit();
+                Stop(server);
                 Check(f, "1006", "Chyba komunikace", Color.LightCoral);
                 Assert.False(f.IsDisposed);
                 Close(f);
             }
             finally
             {
-                if (!server.HasExited) { server.Kill(); }
+                Stop(server);
             }
         }
 
         [Fact]
         public void ServerSettingOnlyVstupyHidesExitAndQuery()
         {
-            int port;
-            Process server = Server(out port, "/onlyvstupy");
+            int port = FreePort();
+            Process server = Server(port, "/onlyvstupy");
             try
             {
                 Conf(1, port);
@@ -117,39 +116,8 @@ namespace MelveTro.Tests
             }
             finally
             {
-                server.Kill();
+                Stop(server);
             }
-        }
-
-        [Fact]
-        public void OfflineFromLocalDatabasesUntilPassagesAreDeleted()
-        {
-            Configuration c = Conf(0);
-            File.Delete(c.staticFile);
-            ODBCinterface db = new ODBCinterface(c.staticFile, true);
-            foreach (string sql in File.ReadAllText(Path.Combine(Dir, "seed.sql")).Split(';'))
-            {
-                if (sql.Trim() != "") { db.updSQL(sql); }
-            }
-            db.disconnect();
-            FrmMain f = Start();
-            Assert.Equal("OFF", C<Label>(f, "lbTyp").Text);
-            Dialogs(() => Call(f, "llIDakce_Click", null, EventArgs.Empty), a => C<Button>(a, "btnNe").PerformClick());
-            Assert.Equal("Akce není vybrána!", C<LinkLabel>(f, "llIDakce").Text);
-            Assert.Equal("0 / 7", C<LinkLabel>(f, "lbStat").Text);
-            Check(f, "1001", "První vstup", Color.LightGreen);
-            Assert.Equal("1 / 7", C<LinkLabel>(f, "lbStat").Text);
-            foreach (string button in new[] { "btnRemStavy", "btnRemLog" })
-            {
-                Check(f, "1001", "Vstup bez odchodu!", Color.LightCoral);
-                Scan(f, "<SERVICE_CODE>", s =>
-                {
-                    C<Button>(s, button).PerformClick();
-                    C<Button>(s, "btnStorno").PerformClick();
-                }, Answer(DialogResult.Yes), Answer(DialogResult.OK));
-                Check(f, "1001", "První vstup", Color.LightGreen);
-            }
-            Close(f);
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the ticket server (a console program on a loopback port). It keeps its own
 // static and states databases, made anew at every start from seed.sql and the states template;
-// ticket, event and stats requests it answers with the client's own offline answering.
+// ticket, event and stats requests it answers with the client's own offline answering. The
+// full sync sends the static database; the library check lists the files of FOLDER.
 // Usage: TicketServer.exe PORT [FOLDER] [/onlyvstupy]
 using System;
 using System.Collections.Generic;
@@ -9,6 +10,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Xml;
+using ICSharpCode.SharpZipLib.Zip;
 using MelveTro;
 
 namespace TicketServer
@@ -18,11 +20,13 @@ namespace TicketServer
         static Configuration conf = new Configuration();
         static phCommSync pc = new phCommSync(conf);
         static bool onlyVstupy;
+        static string folder;
 
         static void Main(string[] args)
         {
             int port = int.Parse(args[0]);
             onlyVstupy = Array.IndexOf(args, "/onlyvstupy") > 0;
+            folder = args.Length > 1 && args[1] != "/onlyvstupy" ? args[1] : null;
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             string data = Path.Combine(Path.GetTempPath(), "ticketserver-" + port);
             Directory.CreateDirectory(data);
@@ -67,6 +71,33 @@ namespace TicketServer
                 {
                     case "CONFIG":
                         d.Add("ONLYVSTUPY", onlyVstupy ? "1" : "0");
+                        return pc.convertToXml("RESPONSE", d);
+                    case "FULLSYNC":
+                        // the data set: the static database, stamped with now, zipped
+                        pc.oiStatic.updSQL("UPDATE skonfig SET datum = @p0", DateTime.Now);
+                        MemoryStream ms = new MemoryStream();
+                        using (ZipOutputStream zip = new ZipOutputStream(ms))
+                        {
+                            zip.PutNextEntry(new ZipEntry("static.sdf"));
+                            byte[] data = File.ReadAllBytes(conf.staticFile);
+                            zip.Write(data, 0, data.Length);
+                        }
+                        d.Add("DATA", Convert.ToBase64String(ms.ToArray()));
+                        return pc.convertToXml("RESPONSE", d);
+                    case "DLLLIST":
+                        // the files of the folder, each as <FILE><NAME/><SIZE/></FILE>
+                        XmlDocument list = new XmlDocument();
+                        list.LoadXml(pc.convertToXml("RESPONSE", d));
+                        foreach (string f in folder == null ? new string[0] : Directory.GetFiles(folder))
+                        {
+                            Dictionary<string, string> file = new Dictionary<string, string>();
+                            file.Add("NAME", Path.GetFileName(f));
+                            file.Add("SIZE", new FileInfo(f).Length.ToString());
+                            list.DocumentElement.InnerXml += pc.convertToXml("FILE", file);
+                        }
+                        return list.OuterXml;
+                    case "GETFILE":
+                        d.Add("DATA", Convert.ToBase64String(File.ReadAllBytes(Path.Combine(folder, Path.GetFileName(conf.getValue(req.DocumentElement, "NAME"))))));
                         return pc.convertToXml("RESPONSE", d);
                     default:
                         // each request may name another event
