@@ -97,7 +97,7 @@ namespace MelveTro
             string s = getValue(node, name);
             if (s == "") { return DateTime.MinValue; }
             DateTime d = DateTime.ParseExact(s, DateFormat, CultureInfo.InvariantCulture);
-            return d == DateTime.MaxValue.AddTicks(-(DateTime.MaxValue.Ticks % TimeSpan.TicksPerSecond)) ? DateTime.MaxValue : d;
+            return d == new DateTime(9999, 12, 31, 23, 59, 59) ? DateTime.MaxValue : d;
         }
 
         public string getValueDateTimeFormat(XmlNode node, string name)

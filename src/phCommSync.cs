@@ -70,56 +70,61 @@ namespace MelveTro
         {
             FrmOffline fo = pb == null ? null : pb.FindForm() as FrmOffline;
             int tries = retry ? 3 : 1;
-            for (int pokus = 1; pokus <= tries; pokus++)
+            try
             {
-                if (pokus > 1) { System.Threading.Thread.Sleep(1000); }
-                if (fo != null)
+                for (int pokus = 1; pokus <= tries; pokus++)
                 {
-                    fo.setPokus(pokus > 1 ? pokus : 0);
-                    fo.keepAlive();
-                }
-                try
-                {
-                    // connected without the thread pool, which Mono's system sounds can hold up
-                    using (Socket client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+                    if (pokus > 1) { System.Threading.Thread.Sleep(1000); }
+                    if (fo != null)
                     {
-                        client.Blocking = false;
-                        try
+                        fo.setPokus(pokus > 1 ? pokus : 0);
+                        fo.keepAlive();
+                    }
+                    try
+                    {
+                        // connected without the thread pool, which Mono's system sounds can hold up
+                        using (Socket client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
                         {
-                            client.Connect(IPAddress.Parse(conf.pdaServerIP), conf.pdaServerPort);
+                            client.Blocking = false;
+                            try
+                            {
+                                client.Connect(IPAddress.Parse(conf.pdaServerIP), conf.pdaServerPort);
+                            }
+                            catch (SocketException e)
+                            {
+                                if (e.SocketErrorCode != SocketError.WouldBlock && e.SocketErrorCode != SocketError.InProgress) { throw; }
+                            }
+                            if (!client.Poll(timeout * 1000, SelectMode.SelectWrite)) { throw new TimeoutException(); }
+                            client.Blocking = true;
+                            client.ReceiveTimeout = client.SendTimeout = timeout;
+                            NetworkStream s = new NetworkStream(client);
+                            byte[] b = Encoding.UTF8.GetBytes(xml);
+                            s.Write(b, 0, b.Length);
+                            client.Shutdown(SocketShutdown.Send);
+                            MemoryStream ms = new MemoryStream();
+                            byte[] buf = new byte[65536];
+                            int n;
+                            while ((n = s.Read(buf, 0, buf.Length)) > 0)
+                            {
+                                ms.Write(buf, 0, n);
+                                if (lbPos != null) { lbPos.Text = (ms.Length / 1024) + " kB"; lbPos.Refresh(); }
+                                if (fo != null) { fo.keepAlive(); }
+                            }
+                            XmlDocument doc = new XmlDocument();
+                            doc.LoadXml(Encoding.UTF8.GetString(ms.ToArray()));
+                            return doc;
                         }
-                        catch (SocketException e)
-                        {
-                            if (e.SocketErrorCode != SocketError.WouldBlock && e.SocketErrorCode != SocketError.InProgress) { throw; }
-                        }
-                        if (!client.Poll(timeout * 1000, SelectMode.SelectWrite)) { throw new TimeoutException(); }
-                        client.Blocking = true;
-                        client.ReceiveTimeout = client.SendTimeout = timeout;
-                        NetworkStream s = new NetworkStream(client);
-                        byte[] b = Encoding.UTF8.GetBytes(xml);
-                        s.Write(b, 0, b.Length);
-                        client.Shutdown(SocketShutdown.Send);
-                        MemoryStream ms = new MemoryStream();
-                        byte[] buf = new byte[65536];
-                        int n;
-                        while ((n = s.Read(buf, 0, buf.Length)) > 0)
-                        {
-                            ms.Write(buf, 0, n);
-                            if (lbPos != null) { lbPos.Text = (ms.Length / 1024) + " kB"; lbPos.Refresh(); }
-                            if (fo != null) { fo.keepAlive(); }
-                        }
-                        XmlDocument doc = new XmlDocument();
-                        doc.LoadXml(Encoding.UTF8.GetString(ms.ToArray()));
-                        if (fo != null) { fo.setPokus(0); }
-                        return doc;
+                    }
+                    catch
+                    {
                     }
                 }
-                catch
-                {
-                }
+                return null;
             }
-            if (fo != null) { fo.setPokus(0); }
-            return null;
+            finally
+            {
+                if (fo != null) { fo.setPokus(0); }
+            }
         }
 
         /// <summary>
