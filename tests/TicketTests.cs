@@ -43,6 +43,14 @@ namespace MelveTro.Tests
                 Assert.Equal("Koncert", C<LinkLabel>(f, "llIDakce").Text);
                 Assert.Equal("0 / 6", C<LinkLabel>(f, "lbStat").Text);
                 Assert.Contains("<selectedAkce>1</selectedAkce>", File.ReadAllText(Path.Combine(Dir, "MelveTro.conf")));
+                Dialogs(() => Call(f, "llIDakce_Click", null, EventArgs.Empty), a =>
+                {
+                    Assert.Equal("Koncert(6)", C<ComboBox>(a, "cbAkce").SelectedItem.ToString());
+                    C<ComboBox>(a, "cbAkce").SelectedIndex = 1;
+                    C<Button>(a, "btnNe").PerformClick();
+                });
+                Assert.Equal("Koncert", C<LinkLabel>(f, "llIDakce").Text);
+                Assert.Contains("<selectedAkce>1</selectedAkce>", File.ReadAllText(Path.Combine(Dir, "MelveTro.conf")));
 
                 Check(f, "1001", "První vstup", Color.LightGreen);
                 Assert.Equal("01.01.2000 - 31.12.2099", C<Label>(f, "lbPlatnost").Text);
