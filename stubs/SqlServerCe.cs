@@ -11,7 +11,7 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.SqlServerCe
 {
-    public class SqlCeConnection : IDisposable
+    public class SqlCeConnection
     {
         internal SqliteConnection con;
         internal string file;
@@ -32,8 +32,6 @@ namespace System.Data.SqlServerCe
         }
 
         public void Close() { con.Close(); }
-
-        public void Dispose() { con.Dispose(); }
     }
 
     public class SqlCeEngine
