@@ -245,9 +245,10 @@ namespace MelveTro
             }
             if (!drive) { stav = 0; }
             DateTime now = DateTime.Now;
+            bool platna = now >= platod && now <= platdo;
             int alert;
             if (akce == 2) { alert = stav == 1 ? 5 : 4; }
-            else if (now < platod || now > platdo) { alert = 6; }
+            else if (!platna) { alert = 6; }
             else if (pocet > 1) { alert = vstupy >= pocet ? 9 : 8; }
             else if (stav == 0) { alert = 2; }
             else if (stav == 1) { alert = 1; }
@@ -271,7 +272,7 @@ namespace MelveTro
             d.Add("PLATNOST", (t[0, 1] != null || t[0, 2] != null).ToString());
             d.Add("PLATOD", text(platod));
             d.Add("PLATDO", text(platdo));
-            d.Add("PLATNA", (now >= platod && now <= platdo).ToString());
+            d.Add("PLATNA", platna.ToString());
             d.Add("POZN1", t[0, 5] ?? "");
             d.Add("POZN2", t[0, 6] ?? "");
             d.Add("TENTO", (vstupy + (akce == 2 ? 0 : 1)).ToString());
