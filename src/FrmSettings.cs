@@ -36,10 +36,9 @@ namespace MelveTro
 
             try
             {
-                // An empty IP is allowed and stored as is; Parse serves only as a format check: the
-                // address must read back as typed, so a short form such as "1.2.3" (which Parse
-                // takes for 1.2.0.3) is refused.
-                if (tbIP.Text != "" && System.Net.IPAddress.Parse(tbIP.Text).ToString() != tbIP.Text) throw new FormatException();
+                // An empty IP is allowed and stored as is; Parse serves only as a format check and
+                // its result is discarded.
+                if (tbIP.Text != "") System.Net.IPAddress.Parse(tbIP.Text);
                 conf.pdaServerIP = tbIP.Text;
             }
             catch

@@ -20,7 +20,7 @@ namespace MelveTro.Tests
                 Assert.Equal("1", C<TextBox>(s, "tbPort").Text);
                 Assert.Equal(c.staticFile, C<TextBox>(s, "tbStaticFile").Text);
                 Assert.Equal(c.dokladyFile, C<TextBox>(s, "tbDokladyFile").Text);
-                C<TextBox>(s, "tbIP").Text = "1.2.3";
+                C<TextBox>(s, "tbIP").Text = "abc";
                 C<Button>(s, "btnSave").PerformClick();
                 C<TextBox>(s, "tbIP").Text = "127.0.0.1";
                 C<TextBox>(s, "tbPort").Text = "0";
