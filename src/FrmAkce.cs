@@ -25,7 +25,7 @@ namespace MelveTro
             par.Add("TASK", "EVENTS");
             par.Add("ID_AKCE", "-1"); // nechceme poduakce
             XmlDocument xmlPoz = pc.getResponseXML(pc.convertToXml("REQUEST", par), true);
-            if (xmlPoz == null) return;
+            if (xmlPoz == null) { btnAno.Enabled = false; return; }
             XmlNodeList lst = xmlPoz.GetElementsByTagName("EVENT");
             cbAkce.Items.Clear();
             foreach (XmlNode nd in lst)

@@ -100,6 +100,11 @@ namespace MelveTro.Tests
                 Stop(server);
                 Check(f, "1006", "Chyba komunikace", Color.LightCoral);
                 Assert.False(f.IsDisposed);
+                Dialogs(() => Call(f, "llIDakce_Click", null, EventArgs.Empty), a =>
+                {
+                    Assert.False(C<Button>(a, "btnAno").Enabled);
+                    C<Button>(a, "btnNe").PerformClick();
+                });
                 Close(f);
             }
             finally
