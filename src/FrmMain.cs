@@ -234,10 +234,10 @@ namespace MelveTro
                         lbStav.Text = "";
                         lbStav.BackColor = Color.WhiteSmoke;
                     }
+                    omezene = !ok;
                     if (!ok)
                     {
                         MessageBox.Show("Aplikace se nemůže připojit k serveru a je spuštěna v omezeném režimu!");
-                        omezene = true;
                         pc.offline = true;
                     }
                 }
@@ -388,10 +388,10 @@ namespace MelveTro
                     lbStav.Text = "";
                     lbStav.BackColor = Color.WhiteSmoke;
                 }
+                omezene = !ok;
                 if (!ok)
                 {
                     MessageBox.Show("Aplikace se nemůže připojit k serveru a je spuštěna v omezeném režimu!");
-                    omezene = true;
                     pc.offline = true;
                 }
             }

@@ -91,6 +91,15 @@ namespace MelveTro.Tests
                 Assert.Matches(Time, time);
                 Assert.NotEqual(data, File.ReadAllBytes(c.staticFile));
                 Assert.False(File.Exists("tlpc.xxx"));
+
+                // started without the server, then synced with it: tickets are checked again
+                Stop(server);
+                f = Start(Answer(DialogResult.OK));
+                server = Server(port);
+                Sync(f);
+                Assert.Equal("ON", C<Label>(f, "lbTyp").Text);
+                Check(f, "1001", "První vstup", Color.LightGreen);
+                Close(f);
             }
             finally
             {
