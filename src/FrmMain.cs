@@ -131,6 +131,9 @@ namespace MelveTro
                 frd.ShowDialog();
                 frd.Dispose();
                 Application.Exit();
+                // The message loop has not started yet, so Application.Exit alone leaves the
+                // program running.
+                System.Diagnostics.Process.GetCurrentProcess().Kill();
             }
             conf.resizeFonts(this);
             // The sync dialog runs in update mode on load only with the "/a" argument and the

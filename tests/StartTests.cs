@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -51,19 +52,30 @@ namespace MelveTro.Tests
             Close(f);
         }
 
-        [Fact]
-        public void WrongCultureIsRefused()
+        /// <summary>
+        /// Run as a process of its own by WrongCultureEndsTheProgram: the program's Main under a
+        /// culture with a decimal point; the culture dialog and the limited-mode box that a
+        /// running program would show next are answered with OK, and their texts printed.
+        /// </summary>
+        static void Main(string[] args)
         {
-            Conf(0);
-            CultureInfo old = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-            string text = null;
-            try
-            {
-                Dialogs(() => new FrmMain(new string[0]).Dispose(), d => { text = Texts(d); d.DialogResult = DialogResult.OK; });
-            }
-            finally { Thread.CurrentThread.CurrentCulture = old; }
-            Assert.Contains("Národní prostředí - chyba", text);
+            Action<Form> ok = d => { Console.WriteLine(Texts(d)); d.DialogResult = DialogResult.OK; };
+            Dialogs(() => typeof(FrmMain).Assembly.EntryPoint.Invoke(null, new object[] { args }), ok, ok);
+        }
+
+        [Fact]
+        public void WrongCultureEndsTheProgram()
+        {
+            Conf(1);
+            ProcessStartInfo si = new ProcessStartInfo("mono", "\"" + typeof(StartTests).Assembly.Location + "\"");
+            si.UseShellExecute = false;
+            si.RedirectStandardOutput = true;
+            Process p = Process.Start(si);
+            bool ended = p.WaitForExit(30000);
+            if (!ended) { p.Kill(); }
+            Assert.Contains("Národní prostředí - chyba", p.StandardOutput.ReadToEnd());
+            Assert.True(ended, "the program kept running");
         }
 
         [Fact]
