@@ -615,6 +615,8 @@ namespace MelveTro
                             break;
                     }
                     setStav(Color.LightSteelBlue, g, "", "", p, "", -1, -1, -1, -1);
+                    tbEAN.Text = "";
+                    tbEAN.Focus();
                     return;
                 }
                 switch (alert)

@@ -91,6 +91,7 @@ namespace MelveTro.Tests
 
                 Mode(f, "btnDotaz");
                 Check(f, "1006", "Uvnitř", Color.LightSteelBlue);
+                Assert.Equal("", C<TextBox>(f, "tbEAN").Text);
                 Check(f, "1001", "Venku", Color.LightSteelBlue);
                 Check(f, "2001", "Neplatná vstupenka", Color.LightCoral);
                 C<LinkLabel>(f, "lbStat").Text = "";
