@@ -153,7 +153,7 @@ public class FrmDialog : Form
         InitializeComponent();
         conf.StopAnimation(this);
         lbCaption.Text = "O aplikaci";
-        lbText.Text = "MibeRa PDA Client " + Environment.NewLine +
+        lbText.Text = "MibeRa PDA Client " + verze + Environment.NewLine +
             "Server: " + server + Environment.NewLine +
             "Provozovatel systému: http://www.operator.example" + Environment.NewLine +
             "Autor aplikace: http://www.author.example";

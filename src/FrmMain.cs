@@ -75,8 +75,7 @@ namespace MelveTro
                 if (System.IO.File.Exists(xmlpath))
                 {
                     System.IO.FileStream fs = new System.IO.FileStream(xmlpath, System.IO.FileMode.Open);
-                    conf = (Configuration)serializer.Deserialize(fs);
-                    fs.Close();
+                    try { conf = (Configuration)serializer.Deserialize(fs); } finally { fs.Close(); }
                 }
                 else
                 {

@@ -125,8 +125,7 @@ namespace MelveTro
                 try
                 {
                     ODBCinterface db = new ODBCinterface(conf.dokladyFile, false);
-                    db.updSQL("DELETE FROM Stavy");
-                    db.disconnect();
+                    try { db.updSQL("DELETE FROM Stavy"); } finally { db.disconnect(); }
                     MessageBox.Show("Záznamy o stavech v pořádku vymazány.", "V pořádku", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                 }
                 catch (Exception ex)
@@ -149,8 +148,7 @@ namespace MelveTro
                 try
                 {
                     ODBCinterface db = new ODBCinterface(conf.dokladyFile, false);
-                    db.updSQL("DELETE FROM Log");
-                    db.disconnect();
+                    try { db.updSQL("DELETE FROM Log"); } finally { db.disconnect(); }
                     MessageBox.Show("Záznamy o průchodech v pořádku vymazány.", "V pořádku", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                 }
                 catch (Exception ex)
