@@ -68,10 +68,7 @@ namespace MelveTro.Tests
         public void WrongCultureEndsTheProgram()
         {
             Conf(1);
-            ProcessStartInfo si = new ProcessStartInfo("mono", "\"" + typeof(StartTests).Assembly.Location + "\"");
-            si.UseShellExecute = false;
-            si.RedirectStandardOutput = true;
-            Process p = Process.Start(si);
+            Process p = Mono(typeof(StartTests).Assembly.Location);
             bool ended = p.WaitForExit(30000);
             if (!ended) { p.Kill(); }
             Assert.Contains("Národní prostředí - chyba", p.StandardOutput.ReadToEnd());

@@ -101,12 +101,20 @@ namespace MelveTro.Tests
         /// </summary>
         public static Process Server(int port, string options = "")
         {
-            ProcessStartInfo si = new ProcessStartInfo("mono", "\"" + Path.Combine(Dir, "TicketServer.exe") + "\" " + port + " " + options);
-            si.UseShellExecute = false;
-            si.RedirectStandardOutput = true;
-            Process p = Process.Start(si);
+            Process p = Mono(Path.Combine(Dir, "TicketServer.exe"), port + " " + options);
             Assert.StartsWith("TicketServer", p.StandardOutput.ReadLine());
             return p;
+        }
+
+        /// <summary>
+        /// A program run with Mono; its output is read by the test.
+        /// </summary>
+        public static Process Mono(string exe, string args = "")
+        {
+            ProcessStartInfo si = new ProcessStartInfo("mono", "\"" + exe + "\" " + args);
+            si.UseShellExecute = false;
+            si.RedirectStandardOutput = true;
+            return Process.Start(si);
         }
 
         public static void Stop(Process server)
